@@ -50,6 +50,7 @@ public class Destroyer : MonoBehaviour {
 			if(col.collider.gameObject.name=="Alus"){
 				GameManager.collision = true;
 				GameManager.normal = col.contacts[ 0 ].normal;
+				gm.koneCollided ();
 			} 
 				break;
 		//============================= Ship collides with can.

@@ -222,5 +222,6 @@ public class GUIManager : MonoBehaviour {
 		Highscores.SetActive (false);
 	}
 	public void executeJavascript(){
+		uwv.EvaluatingJavaScript ("setScore(" + GameManager.Score + ")");
 	}
 }

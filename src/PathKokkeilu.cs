@@ -17,6 +17,8 @@ public class PathKokkeilu : MonoBehaviour
 
     void Update()
     {
+        if (!running)
+            return;
         float currentStep = speed * Time.deltaTime;
 
         Quaternion _lookRotation = Quaternion.LookRotation(
@@ -52,5 +54,6 @@ public class PathKokkeilu : MonoBehaviour
 
     public void startPath() 
     {
+        running = true;
     }
 }

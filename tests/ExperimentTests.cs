@@ -54,6 +54,23 @@ public class ExperimentTests {
 	}
 
 	[Fact]
+	public void thePathShipWaitsForStartThenFliesPointToPointAndStaysOnTheLast() {
+		Play.start("Path");
+		Play.run("wait 10");
+		Assert.Equal(Vector3.zero, Play.at("Ship").position);
+		Play.run("click PathKokkeilu startPath", "wait 5");
+		Assert.Equal(3, Play.at("Ship").position.z, 4);
+		Play.run("wait 20");
+		Play.near(4.8f, 0, Play.at("Ship").position);
+		Assert.Equal(10, Play.at("Ship").position.z, 4);
+		Assert.Equal(345, Play.at("Ship").rotation.eulerAngles.z, 2);
+		Play.run("wait 40");
+		Assert.Equal(new Vector3(10, 5, 20), Play.at("Ship").position);
+		Play.run("wait 10");
+		Assert.Equal(new Vector3(10, 5, 20), Play.at("Ship").position);
+	}
+
+	[Fact]
 	public void lockAxisResetsTheCubeAndChoosesOnlyAKnownAxis() {
 		Play.start("Axis");
 		Peli peli = Play.get<Peli>("Peli");

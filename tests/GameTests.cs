@@ -91,6 +91,19 @@ public class GameTests {
 	}
 
 	[Fact]
+	public void theShipTouchingTheQuadBouncesOffItsNormalForFuel() {
+		Play.game();
+		Play.run("click GUIManager accelerate 1", "axis Vertical 1", "wait 5", "axis Vertical 0", "click GUIManager stop");
+		float speedX = (float)Play.field(manager, "speedX"), speedY = (float)Play.field(manager, "speedY"), fuel = GameManager.Fuel;
+		Play.run("hit DestroyerQuad Alus 0 -1 0");
+		Assert.Equal(fuel - Mathf.CeilToInt(500 * speedX + 10 * speedY) - 20, GameManager.Fuel);
+		Assert.Equal(-1.1f * speedY, (float)Play.field(manager, "speedY"), 4);
+		float y = Play.at("Alus").position.y;
+		Play.run("wait 1");
+		Assert.True(Play.at("Alus").position.y < y);
+	}
+
+	[Fact]
 	public void whenFuelRunsOutTheShipCoastsThenTheScorePageGetsTheScore() {
 		Play.game();
 		Play.run("click GUIManager accelerate 1", "wait 20");
@@ -157,7 +170,7 @@ public class GameTests {
 		GameManager.Fuel = 10;
 		Play.at("GOPanel").localScale = Vector3.one;
 		Play.run("click GUIManager restartGame 1", "wait 2");
-		Assert.Single(GameObject.FindGameObjectsWithTag("GameScene").Where(g => g.name == "GameManager"));
+		Assert.Single(GameObject.FindGameObjectsWithTag("GameScene"), g => g.name == "GameManager");
 		Assert.Equal(1000, GameManager.Fuel);
 		Assert.Equal("Ship1", Play.get<Renderer>("Alus").material.name);
 		Play.run("wait 20");

@@ -58,6 +58,14 @@ public class MenuTests {
 	}
 
 	[Fact]
+	public void executeJavascriptPassesTheScoreToTheHighscoresPage() {
+		Play.start("Menu");
+		GameManager.Score = 123;
+		Play.run("click GUIManager showHighscore", "click GUIManager executeJavascript");
+		Assert.Equal(new[] { "setScore(123)" }, Play.get<UniWebView>("Highscores").evaluated);
+	}
+
+	[Fact]
 	public void theProductPageOpensInTheBrowser() {
 		Play.start("Menu");
 		Play.run("click GUIManager openInBrowser");
