@@ -57,7 +57,6 @@ namespace UnityEngine {
 	}
 
 	public struct Vector2 {
-		public float x, y;
 		public static Vector2 zero { get { return new Vector2(); } }
 	}
 
@@ -81,10 +80,6 @@ namespace UnityEngine {
 
 		internal static Color lerp(Color from, Color to, float t) {
 			return new Color(from.r + (to.r - from.r) * t, from.g + (to.g - from.g) * t, from.b + (to.b - from.b) * t, from.a + (to.a - from.a) * t);
-		}
-
-		public override string ToString() {
-			return string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
 		}
 	}
 
