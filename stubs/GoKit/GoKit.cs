@@ -12,7 +12,7 @@ public enum GoEaseType { Linear, QuadIn }
 
 public enum GoLoopType { RestartFromBeginning, PingPong }
 
-public enum GoLookAtType { None, NextPathNode, TargetTransform }
+public enum GoLookAtType { NextPathNode, TargetTransform }
 
 public static class Go {
 	static GoRunner runner;

@@ -80,11 +80,11 @@ namespace UnityEngine {
 		// The camera tagged MainCamera.
 		public static Camera main { get { return GameObject.FindGameObjectWithTag("MainCamera")?.GetComponent<Camera>(); } }
 
-		public Ray ScreenPointToRay(Vector3 position) { return new Ray { origin = transform.position, direction = Vector3.forward }; }
+		public Ray ScreenPointToRay(Vector3 position) { return new Ray(); }
 	}
 
+	// Nothing is cast: Physics.Raycast hits nothing.
 	public struct Ray {
-		public Vector3 origin, direction;
 	}
 
 	public struct RaycastHit {
