@@ -151,6 +151,7 @@ public class GameManager : MonoBehaviour {
         if (GUIManager.muted)
         {
             music.Stop();
+            muted = true;
         }
 
         // Settings for ship
@@ -374,7 +375,7 @@ public class GameManager : MonoBehaviour {
             Fuel -= Mathf.CeilToInt(speed * 2000 * fuelConsumption);
         }
         cube.position = new Vector3(ship.position.x, yPosition, 0);
-        cube.rotation = Quaternion.Euler(new Vector3(0, 0, angle));
+        cube.rotation = Quaternion.Euler(new Vector3(0, 0, angle * Mathf.Rad2Deg));
         float roofYPosition = ground2(ship.position.x, roofList);
         float roofLYPos = ground2(ship.position.x - 0.001f, roofList);
         float roofAngle = Mathf.Atan2(roofYPosition - roofLYPos, 0.001f) - 1.5707964f;

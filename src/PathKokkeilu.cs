@@ -21,7 +21,8 @@ public class PathKokkeilu : MonoBehaviour
             return;
         float currentStep = speed * Time.deltaTime;
 
-        Quaternion _lookRotation = Quaternion.LookRotation(
+        // On the last point there is no direction left, so the ship keeps its heading.
+        Quaternion _lookRotation = ship.position == targetPoint.position ? ship.rotation : Quaternion.LookRotation(
             (targetPoint.position - ship.position),
             Vector3.up
         );

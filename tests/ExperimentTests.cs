@@ -66,8 +66,10 @@ public class ExperimentTests {
 		Assert.Equal(345, Play.at("Ship").rotation.eulerAngles.z, 2);
 		Play.run("wait 40");
 		Assert.Equal(new Vector3(10, 5, 20), Play.at("Ship").position);
+		Vector3 heading = Play.at("Ship").rotation.eulerAngles;
 		Play.run("wait 10");
 		Assert.Equal(new Vector3(10, 5, 20), Play.at("Ship").position);
+		Assert.Equal(heading, Play.at("Ship").rotation.eulerAngles);
 	}
 
 	[Fact]

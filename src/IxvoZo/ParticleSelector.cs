@@ -5,10 +5,11 @@ namespace IxvoZo
     {
         // List of available particle system prefabs
         public GameObject[] splineParticleSystems;
+        private Vector2 scrollPosition = Vector2.zero;
 
         void OnGUI()
         {
-            GUILayout.BeginScrollView(Vector2.zero);
+            scrollPosition = GUILayout.BeginScrollView(scrollPosition);
             // Every entry needs a ParticleSystem component, and only the clicked one is left
             // active.
             foreach (GameObject ps in splineParticleSystems)
