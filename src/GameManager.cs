@@ -196,7 +196,7 @@ public class GameManager : MonoBehaviour {
 
         speedX = 0.0001f;
         float rotationID = Mathf.Atan2(speedY, speedX);
-        float rotation = rotationID * 57.29578f;
+        float rotation = rotationID * Mathf.Rad2Deg;
         ship.rotation = Quaternion.Euler(new Vector3(0, 0, rotation));
         speedX = Mathf.Cos(rotationID) * 0.0001f;
         Vector3 xNew = new Vector3(0, 5.50f, 0);
@@ -353,7 +353,7 @@ public class GameManager : MonoBehaviour {
 			Score += Mathf.CeilToInt(speed * 20) * Bonus;
         }
         float rotationID = Mathf.Atan2(speedY, speedX);
-        float rotation = rotationID * 57.29578f;
+        float rotation = rotationID * Mathf.Rad2Deg;
         ship.rotation = Quaternion.Euler(new Vector3(0, 0, rotation));
 
         // Translation
@@ -365,7 +365,7 @@ public class GameManager : MonoBehaviour {
         if (ship.position.y < yPosition) {
             // Mirrors the heading across the surface (2 * angle - heading + pi), cuts speed to 30%
             // and snaps the ship onto the floor, so it bounces instead of sinking in.
-            rotationID = angle * 2 - rotationID + 3.1415927f;
+            rotationID = angle * 2 - rotationID + Mathf.PI;
             speed *= 0.3f;
             Vector3 position = ship.position;
             position.y = yPosition;
@@ -380,7 +380,7 @@ public class GameManager : MonoBehaviour {
         float roofLYPos = ground2(ship.position.x - 0.001f, roofList);
         float roofAngle = Mathf.Atan2(roofYPosition - roofLYPos, 0.001f) - 1.5707964f;
         if (ship.position.y > roofYPosition) {
-            rotationID = roofAngle * 2 - rotationID + 3.1415927f;
+            rotationID = roofAngle * 2 - rotationID + Mathf.PI;
             Vector3 position2 = ship.position;
             position2.y = roofYPosition;
             ship.position = position2;
@@ -759,7 +759,7 @@ public class GameManager : MonoBehaviour {
 			float angle = 0;
 				
 			angle = Mathf.Atan2(hit.point.y - ship.position.y, 
-							hit.point.x - ship.position.x)* 57.29578f;
+							hit.point.x - ship.position.x)* Mathf.Rad2Deg;
 			// Siirtää liikkumista
 			if (Fuel > 0){
 				ship.positionTo(0.5f, new Vector3(ship.position.x, hit.point.y, 0));

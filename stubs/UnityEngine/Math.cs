@@ -149,8 +149,8 @@ namespace UnityEngine {
 
 	public static class Mathf {
 		public const float PI = (float)System.Math.PI;
-		public const float Rad2Deg = 180 / PI;
-		internal const float Deg2Rad = PI / 180;
+		internal const float Deg2Rad = PI * 2 / 360;
+		public const float Rad2Deg = 1 / Deg2Rad;
 
 		public static float Sqrt(float f) { return (float)System.Math.Sqrt(f); }
 		public static float Atan2(float y, float x) { return (float)System.Math.Atan2(y, x); }
