@@ -204,7 +204,8 @@ public class GameManager : MonoBehaviour {
         speedX = 0;
         GameOverShowed = false;
 
-        (GameGoPanel = GameObject.Find("GameGoPanel").transform).localScale = Vector3.zero;
+        GameGoPanel = GameObject.Find("GameGoPanel").transform;
+        GameGoPanel.localScale = Vector3.zero;
         StartCoroutine(GO());
         
         gameOver = GameObject.Find("GameOverImage").GetComponent<RectTransform>();
