@@ -714,8 +714,7 @@ public class GameManager : MonoBehaviour {
 	    	lx = gp[i - 1][0];
 	    	if (x >= lx && x <= cx){
 	    		float atx = (x - lx)/(cx - lx);
-	    		float currentPosition = interpolate(gp[i - 1][1], gp[i][1], atx);
-	    		return currentPosition;
+	    		return interpolate(gp[i - 1][1], gp[i][1], atx);
 	    	}
 	    }
 
@@ -732,10 +731,8 @@ public class GameManager : MonoBehaviour {
         if (at < 1) {
             at = at * at * 0.5f;
         } else {
-            float a = 1f;
-            float b = (at - 2);
-            at = b;
-            at = a - b * at * 0.5f;
+            at -= 2;
+            at = 1f - at * at * 0.5f;
         }
 
         return from + (to - from) * at;
