@@ -437,9 +437,9 @@ public class GameManager : MonoBehaviour {
         moveKone2();
 
 		if ( testSpeed > 0 && Fuel > 0 ){
-			float clickingSeed = 0.1f;
+			float clickingSpeed = 0.1f;
 			// Moving ship
-			ship.position += (Vector3.right * clickingSeed);
+			ship.position += (Vector3.right * clickingSpeed);
 			
 			// Moving camera
 			Vector3 cameraPos = Camera.main.transform.position;
@@ -448,7 +448,7 @@ public class GameManager : MonoBehaviour {
 
 			// Moving battery
 			if (batteryCan != null){
-				batteryCan.transform.position += (Vector3.left * clickingSeed);
+				batteryCan.transform.position += (Vector3.left * clickingSpeed);
 			}
 		}
 		
