@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 18 to 28: the experiment scenes.
+// The experiment scenes.
 public class ExperimentTests {
 	static void faces(Vector3 point, Transform t) {
 		Vector3 look = point - t.position, forward = t.rotation * Vector3.forward;

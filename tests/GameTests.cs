@@ -4,7 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-// Jobs 1 to 10 of the cave flyer, and the rules they rest on.
+// The cave flyer, and the rules it rests on.
 public class GameTests {
 	static GameManager manager { get { return Play.get<GameManager>("GameManager"); } }
 

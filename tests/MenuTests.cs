@@ -4,7 +4,7 @@ using UnityEngine.UI;
 using Vuforia;
 using Xunit;
 
-// Jobs 11 to 17: the menu's pages, highscores and web page, and the AR scene.
+// The menu's pages, highscores and web page, and the AR scene.
 public class MenuTests {
 	static bool active(string name) { return Engine.find(name).activeSelf; }
 
